@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using GooglePlayGames;
 
 /// <summary>
 /// Per-level driver for the player car: spawns the selected car prefab, loads the level objects and

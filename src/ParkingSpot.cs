@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.SocialPlatforms;
-using GooglePlayGames;
 
 /// <summary>
 /// Sits on the player car and tracks parking detection, the three-second countdown, star pickups,

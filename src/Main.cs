@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// The level's settings on GAME_SETTINGS: its mode, the health bar, and the Play Games codes.
+/// </summary>
+public class Main : MonoBehaviour
+{
+    public bool MakeSpotsVisible;
+    public bool GameMode_Parking = true;
+    public bool GameMode_CollectAndParking;
+    public bool GameMode_ParkMultiple;
+    public bool ChangeItemWhenParked;
+    public bool HealthBar;
+    public int HealthAmmount = 1;
+    public int TimesToPark = 1;
+    public string LB_1 = "";
+    public string LB_2 = "";
+    public string LB_3 = "";
+    public string LB_4 = "";
+    public string LB_5 = "";
+    public string LB_6 = "";
+    public string LB_7 = "";
+    public string LB_8 = "";
+    public string LB_9 = "";
+    public string LB_10 = "";
+    public string LB_11 = "";
+    public string LB_12 = "";
+    public string LB_13 = "";
+    public string LB_14 = "";
+    public string LB_15 = "";
+    public string LB_16 = "";
+    public string LB_17 = "";
+    public string LB_18 = "";
+    public string LB_19 = "";
+    public string LB_20 = "";
+    public string ACH_1 = "";
+    public string ACH_2 = "";
+    public string ACH_3 = "";
+    public string ACH_4 = "";
+    public string ACH_5 = "";
+    public string ACH_6 = "";
+    public string ACH_7 = "";
+    public string ACH_8 = "";
+    public string ACH_9 = "";
+    public string ACH_10 = "";
+    public string ACH_11 = "";
+    public string ACH_12 = "";
+    public string ACH_13 = "";
+    public string ACH_14 = "";
+    public string ACH_15 = "";
+    public string ACH_16 = "";
+    public string ACH_17 = "";
+    public string ACH_18 = "";
+    public string ACH_19 = "";
+    public string ACH_20 = "";
+    public string ACH_21 = "";
+    public string ACH_22 = "";
+    public string ACH_23 = "";
+    public string ACH_24 = "";
+    public string ACH_25 = "";
+    public string ACH_26 = "";
+    public string ACH_27 = "";
+    public string ACH_28 = "";
+    public string ACH_29 = "";
+    public string ACH_30 = "";
+    public string ACH_31 = "";
+    public string ACH_32 = "";
+    public string ACH_33 = "";
+    public string ACH_34 = "";
+    public string ACH_35 = "";
+    public string ACH_36 = "";
+    public string ACH_37 = "";
+    public string ACH_38 = "";
+    public string ACH_39 = "";
+    public string ACH_40 = "";
+    public string ACH_41 = "";
+    public string ACH_42 = "";
+    public string ACH_43 = "";
+    public string ACH_44 = "";
+    public string ACH_45 = "";
+    public string ACH_46 = "";
+}
