@@ -219,10 +219,9 @@ public class CustomizeMenu : MonoBehaviour {
 		//Make sure that the original values are correct
 		saves.LicensePlate = LicensePlateInput.GetComponent<UIInput>().value;
 		
-		// The screen opens on OriginalSelectedCar and writes it to saves, so the saved selection
-		// matches the car SetCar spawns.
-		SelectedCar = OriginalSelectedCar;
-		saves.SelectedCar = SelectedCar;
+		// The screen opens on the saved car, and OriginalSelectedCar records it as the car to
+		// fall back to.
+		OriginalSelectedCar = SelectedCar;
 		
 		PlayerPrefs.SetInt("PopOpen",0);
 		PlayerPrefs.SetInt("ActivateFlashBack",0);
@@ -233,6 +232,9 @@ public class CustomizeMenu : MonoBehaviour {
 		SetupMenus();
 		
 		ChangeMenu("SelectMenu");
+		
+		LimitedOffer.SetActive(PlayerPrefs.GetInt("saletime") > sale.GetUnixTime());
+		RGO.SetActive(PlayerPrefs.GetInt("AskForRating") != 2);
 		
 		GameObject Done = GameObject.Find("MoneyLabel");
 		Done.GetComponent<UILabel>().text = saves.Money.ToString();
@@ -324,51 +326,51 @@ public class CustomizeMenu : MonoBehaviour {
 			}
 			if(hit.transform.name == "PreviousCar") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				StartChangingCar(-1);
+				StartChangingCar(SelectedCar - 1);
 			}
 			if(hit.transform.name == "NextCar") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				StartChangingCar(1);
+				StartChangingCar(SelectedCar + 1);
 			}
 			if(hit.transform.name == "PreviousWheel") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				ChangeWheel(-1);
+				ChangeWheel(TempCar.GetComponent<CarUserControl>().SelectedWheels - 1);
 			}
 			if(hit.transform.name == "NextWheel") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				ChangeWheel(1);
+				ChangeWheel(TempCar.GetComponent<CarUserControl>().SelectedWheels + 1);
 			}
 			if(hit.transform.name == "NextPaint") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				ChangePaint(1);
+				ChangePaint(TempCar.GetComponent<CarUserControl>().SelectedPaint + 1);
 			}
 			if(hit.transform.name == "PreviousPaint") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				ChangePaint(-1);
+				ChangePaint(TempCar.GetComponent<CarUserControl>().SelectedPaint - 1);
 			}
 			if(hit.transform.name == "NextDecal") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				ChangeDecal(1);
+				ChangeDecal(TempCar.GetComponent<CarUserControl>().SelectedDecals + 1);
 			}
 			if(hit.transform.name == "PreviousDecal") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				ChangeDecal(-1);
+				ChangeDecal(TempCar.GetComponent<CarUserControl>().SelectedDecals - 1);
 			}
 			if(hit.transform.name == "NextWheelColor") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				ChangeWheelColor(1);
+				ChangeWheelColor(TempCar.GetComponent<CarUserControl>().SelectedWheelsColor + 1);
 			}
 			if(hit.transform.name == "PreviousWheelColor") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				ChangeWheelColor(-1);
+				ChangeWheelColor(TempCar.GetComponent<CarUserControl>().SelectedWheelsColor - 1);
 			}
 			if(hit.transform.name == "PreviousGlass") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				ChangeGlass(-1);
+				ChangeGlass(TempCar.GetComponent<CarUserControl>().SelectedGlass - 1);
 			}
 			if(hit.transform.name == "NextGlass") {
 				ClickSoundSource.PlayOneShot(ClickSound);
-				ChangeGlass(1);
+				ChangeGlass(TempCar.GetComponent<CarUserControl>().SelectedGlass + 1);
 			}
 			
 			if(hit.transform.name == "SelectPlay") {
@@ -1047,15 +1049,15 @@ public class CustomizeMenu : MonoBehaviour {
 						IconSelectedItem = int.Parse(Icon.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.
 							Substring(Icon.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.Length - 1));
 					}
-					// Scrolling forward stops once slot 1 already shows 2 for cars and decals, 9
-					// for wheels and 5 for everything else. With six consecutive slots, the
-					// visible range is then at most 2–7, 9–14 or 5–10.
+					// Scrolling forward stops once slot 1 already shows 9 for cars and wheels, 2
+					// for decals and 5 for everything else. With six consecutive slots, the
+					// visible range is then at most 9–14, 2–7 or 5–10.
 					if(dir == 1){
 						if(CarMenu.activeSelf){
 							Debug.Log(adi+""+(IconSelectedItem+dir));
 							//First check for 1, since this can never increase
 									//Else just do it like normal...
-							if(i == 1 && IconSelectedItem >= 2){
+							if(i == 1 && IconSelectedItem >= 9){
 								break;
 							}
 							
@@ -1367,14 +1369,6 @@ public class CustomizeMenu : MonoBehaviour {
 	}
 	
 	public void ChangeWheel(int num) {
-		// Bought_Wheels_ is looked up with num before the wrap, so num has to name an existing
-		// field from 1 to 14.
-		if(!(bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Wheels_"+num).GetValue(TempCar.GetComponent<CarUserControl>())){
-			Icon_Unlock.SetActive(true);
-			Icon_Unlock.transform.Find("CostLabel").GetComponent<UILabel>().text = WheelCost.ToString();
-		}else {
-			Icon_Unlock.SetActive(false);
-		}
 		TempCar.GetComponent<CarUserControl>().SelectedWheels = num;
 		
 		if(TempCar.GetComponent<CarUserControl>().SelectedWheels > 14){
@@ -1382,6 +1376,12 @@ public class CustomizeMenu : MonoBehaviour {
 		}
 		if(TempCar.GetComponent<CarUserControl>().SelectedWheels < 1){
 			TempCar.GetComponent<CarUserControl>().SelectedWheels = 14;
+		}
+		if(!(bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Wheels_"+TempCar.GetComponent<CarUserControl>().SelectedWheels).GetValue(TempCar.GetComponent<CarUserControl>())){
+			Icon_Unlock.SetActive(true);
+			Icon_Unlock.transform.Find("CostLabel").GetComponent<UILabel>().text = WheelCost.ToString();
+		}else {
+			Icon_Unlock.SetActive(false);
 		}
 		TempCar.GetComponent<CarUserControl>().SetCarCustomization();
 		
@@ -1391,19 +1391,19 @@ public class CustomizeMenu : MonoBehaviour {
 	
 	public void ChangePaint(int num) {
 		int Max = 10;
-		// SelectedPaint is set before the lock check and wrapped to 1–10 afterwards.
+		// SelectedPaint is wrapped to 1–10 before the lock check.
 		TempCar.GetComponent<CarUserControl>().SelectedPaint = num;
-		if(!(bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Paint_"+num).GetValue(TempCar.GetComponent<CarUserControl>())){
-			Icon_Unlock.SetActive(true);
-			Icon_Unlock.transform.Find("CostLabel").GetComponent<UILabel>().text = PaintCost.ToString();
-		}else {
-			Icon_Unlock.SetActive(false);
-		}
 		if(TempCar.GetComponent<CarUserControl>().SelectedPaint > Max){
 			TempCar.GetComponent<CarUserControl>().SelectedPaint = 1;
 		}
 		if(TempCar.GetComponent<CarUserControl>().SelectedPaint < 1){
 			TempCar.GetComponent<CarUserControl>().SelectedPaint = Max;
+		}
+		if(!(bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Paint_"+TempCar.GetComponent<CarUserControl>().SelectedPaint).GetValue(TempCar.GetComponent<CarUserControl>())){
+			Icon_Unlock.SetActive(true);
+			Icon_Unlock.transform.Find("CostLabel").GetComponent<UILabel>().text = PaintCost.ToString();
+		}else {
+			Icon_Unlock.SetActive(false);
 		}
 		TempCar.GetComponent<CarUserControl>().SetCarCustomization();
 		CheckCorrect();
@@ -1412,18 +1412,18 @@ public class CustomizeMenu : MonoBehaviour {
 	
 	public void ChangeWheelColor(int num) {
 		int Max = 10;
-		if(!(bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_WheelsColor_"+num).GetValue(TempCar.GetComponent<CarUserControl>())){
-			Icon_Unlock.SetActive(true);
-			Icon_Unlock.transform.Find("CostLabel").GetComponent<UILabel>().text = WheelColorCost.ToString();
-		}else {
-			Icon_Unlock.SetActive(false);
-		}
 		TempCar.GetComponent<CarUserControl>().SelectedWheelsColor = num;
 		if(TempCar.GetComponent<CarUserControl>().SelectedWheelsColor > Max){
 			TempCar.GetComponent<CarUserControl>().SelectedWheelsColor = 1;
 		}
 		if(TempCar.GetComponent<CarUserControl>().SelectedWheelsColor < 1){
 			TempCar.GetComponent<CarUserControl>().SelectedWheelsColor = Max;
+		}
+		if(!(bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_WheelsColor_"+TempCar.GetComponent<CarUserControl>().SelectedWheelsColor).GetValue(TempCar.GetComponent<CarUserControl>())){
+			Icon_Unlock.SetActive(true);
+			Icon_Unlock.transform.Find("CostLabel").GetComponent<UILabel>().text = WheelColorCost.ToString();
+		}else {
+			Icon_Unlock.SetActive(false);
 		}
 		TempCar.GetComponent<CarUserControl>().SetCarCustomization();
 		CheckCorrect();
@@ -1432,18 +1432,18 @@ public class CustomizeMenu : MonoBehaviour {
 	
 	public void ChangeGlass(int num) {
 		int Max = 10;
-		if(!(bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Glass_"+num).GetValue(TempCar.GetComponent<CarUserControl>())){
-			Icon_Unlock.SetActive(true);
-			Icon_Unlock.transform.Find("CostLabel").GetComponent<UILabel>().text = GlassCost.ToString();
-		}else {
-			Icon_Unlock.SetActive(false);
-		}
 		TempCar.GetComponent<CarUserControl>().SelectedGlass = num;
 		if(TempCar.GetComponent<CarUserControl>().SelectedGlass > Max){
 			TempCar.GetComponent<CarUserControl>().SelectedGlass = 1;
 		}
 		if(TempCar.GetComponent<CarUserControl>().SelectedGlass < 1){
 			TempCar.GetComponent<CarUserControl>().SelectedGlass = Max;
+		}
+		if(!(bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Glass_"+TempCar.GetComponent<CarUserControl>().SelectedGlass).GetValue(TempCar.GetComponent<CarUserControl>())){
+			Icon_Unlock.SetActive(true);
+			Icon_Unlock.transform.Find("CostLabel").GetComponent<UILabel>().text = GlassCost.ToString();
+		}else {
+			Icon_Unlock.SetActive(false);
 		}
 		TempCar.GetComponent<CarUserControl>().SetCarCustomization();
 		CheckCorrect();
@@ -1452,14 +1452,6 @@ public class CustomizeMenu : MonoBehaviour {
 	
 	public void ChangeDecal(int num) {
 		int Max = 7;
-		// Max ends at 8, so numbers above 8 wrap to 1 and numbers below 1 wrap to 8.
-		Max++;
-		if(!(bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Decals_"+num).GetValue(TempCar.GetComponent<CarUserControl>())){
-			Icon_Unlock.SetActive(true);
-			Icon_Unlock.transform.Find("CostLabel").GetComponent<UILabel>().text = DecalsCost.ToString();
-		}else {
-			Icon_Unlock.SetActive(false);
-		}
 		TempCar.GetComponent<CarUserControl>().SelectedDecals = num;
 		Debug.Log(num);
 		Debug.Log(Max);
@@ -1468,6 +1460,12 @@ public class CustomizeMenu : MonoBehaviour {
 		}
 		if(TempCar.GetComponent<CarUserControl>().SelectedDecals < 1){
 			TempCar.GetComponent<CarUserControl>().SelectedDecals = Max;
+		}
+		if(!(bool)TempCar.GetComponent<CarUserControl>().GetType().GetField("Bought_Decals_"+TempCar.GetComponent<CarUserControl>().SelectedDecals).GetValue(TempCar.GetComponent<CarUserControl>())){
+			Icon_Unlock.SetActive(true);
+			Icon_Unlock.transform.Find("CostLabel").GetComponent<UILabel>().text = DecalsCost.ToString();
+		}else {
+			Icon_Unlock.SetActive(false);
 		}
 		TempCar.GetComponent<CarUserControl>().SetCarCustomization();
 		CheckCorrect();

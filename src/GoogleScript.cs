@@ -440,13 +440,12 @@ public class GoogleScript : MonoBehaviour
 					UnlockAchievementNow(16);		// Max Level Progression
 				}
 				
-				// These use equality, not a threshold, so a star total that moves past 50 without
-				// ever equalling it while this check runs never unlocks that tier.
-				if(saves.TotalStarsCollected==50){UnlockAchievementNow(5);}			// Star Collector
-				if(saves.TotalStarsCollected==100){UnlockAchievementNow(6);}			// Star Collector
-				if(saves.TotalStarsCollected==150){UnlockAchievementNow(7);}			// Star Collector
-				if(saves.TotalStarsCollected==200){UnlockAchievementNow(8);}			// Star Bomber
-				if(saves.TotalStarsCollected==300){UnlockAchievementNow(9);}			// Super Star
+				// Like every other tier here, a star tier unlocks once the total is at or above it.
+				if(saves.TotalStarsCollected>=50){UnlockAchievementNow(5);}			// Star Collector
+				if(saves.TotalStarsCollected>=100){UnlockAchievementNow(6);}			// Star Collector
+				if(saves.TotalStarsCollected>=150){UnlockAchievementNow(7);}			// Star Collector
+				if(saves.TotalStarsCollected>=200){UnlockAchievementNow(8);}			// Star Bomber
+				if(saves.TotalStarsCollected>=300){UnlockAchievementNow(9);}			// Super Star
 				
 				if(saves.Money >= 10000){UnlockAchievementNow(10);}					// 10,000 Dollars
 				if(saves.Money >= 20000){UnlockAchievementNow(11);}					// 20,000 Dollars

@@ -27,13 +27,15 @@ public class MainCarScript : MonoBehaviour
     public GameObject TempCar, TempLevel;
 
     /// <summary>
-    /// Order matters: FlashBackUsed and StarsCollected are reset and ParkingSpotArray is gathered
+    /// Order matters: FlashBackUsed, StarsCollected and the last level's outcome are reset and ParkingSpotArray is gathered
     /// before the car spawns, because ParkingSpot on the new car reads these in its own Start.
     /// </summary>
     void Start()
     {
         saves.FlashBackUsed = false;
         saves.StarsCollected = 0;
+        saves.level_comp = false;
+        saves.level_failed = false;
 
         PlayerPrefs.SetInt("ActivateFlashBack", 0);
 

@@ -314,8 +314,7 @@ public class ParkingSpot : MonoBehaviour
     }
 
     /// <summary>
-    /// Each coin adds 100 to the score. The counter display is given current_score + 100, so it
-    /// runs 100 ahead of the saved score.
+    /// Each coin adds 100 to the score, and the counter display is given the saved score.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
@@ -325,8 +324,8 @@ public class ParkingSpot : MonoBehaviour
 
             GameObject ScoreGO = GameObject.Find("ScoreCounterScript");
             saves.current_score = saves.current_score + 100;
-            ScoreGO.GetComponent<score_counter>().tim1 = saves.current_score + 100;
-            ScoreGO.GetComponent<score_counter>().current_score = saves.current_score + 100;
+            ScoreGO.GetComponent<score_counter>().tim1 = saves.current_score;
+            ScoreGO.GetComponent<score_counter>().current_score = saves.current_score;
 
             saves.AddStar(1);
 
@@ -380,6 +379,8 @@ public class ParkingSpot : MonoBehaviour
                 other.gameObject.name != "Ground_Level_1" && other.gameObject.name != "LevelGround" && other.gameObject.layer != 11)
             {
             GameObject UI_target = GameObject.Find("UI Root");
+            UI_target.GetComponent<HUD_CameraScript>().CarCrashSource.PlayOneShot(UI_target.GetComponent<HUD_CameraScript>().CarCrash);
+            DamageCar(1);
         }
     }
 
