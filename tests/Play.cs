@@ -18,12 +18,14 @@ static class Play
         return saves;
     }
 
+    // The garage, once its camera has reached the car; the rating question was answered before.
     public static Save_score Garage(Action<Save_score> before = null)
     {
         Save_score saves = Scenes.Begin();
+        PlayerPrefs.SetInt("AskForRating", 2);
         if (before != null) before(saves);
         Application.LoadLevel("CustomizeMenu");
-        Host.Frames(1);
+        Host.Frames(45);
         return saves;
     }
 
