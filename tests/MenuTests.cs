@@ -29,8 +29,8 @@ public class MenuTests
         Assert.Equal(0.2f, song.GameSongSoundSource.volume);
 
         Load("menu");
-        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "MenuSong"));
-        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "GoogleGamesManager"));
+        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "MenuSong");
+        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "GoogleGamesManager");
         Assert.Same(song, Song);
         Assert.Equal(0.5f, song.MenuSongSoundSource.volume);
     }
