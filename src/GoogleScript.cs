@@ -14,6 +14,7 @@ public class GoogleScript : MonoBehaviour
 	public bool			TryLogoutNow;
 	
 	Camera MyCam3;
+	static GoogleScript Kept;
 	GameObject GameSettings;
 	
    	public AudioClip AchievementUnlocked;
@@ -188,11 +189,13 @@ public class GoogleScript : MonoBehaviour
 		
 	//===============================================================//
 	void Awake () {
-		// Only the object named "GoogleGamesManager" survives, so a copy brought in by a later
-		// scene destroys itself. Destroy takes effect at the end of the frame, so the rest of this
-		// method still runs on the copy.
-		if(GameObject.Find("GoogleGamesManager") != gameObject){
+		// Only the first manager survives, so a copy brought in by a later scene destroys itself.
+		// It stops here, disabled, so it neither inits the service again nor signs out in Start.
+		if(Kept == null) Kept = this;
+		if(Kept != this){
+			enabled = false;
 			Destroy(gameObject);
+			return;
 		}
 		DontDestroyOnLoad(transform.gameObject);
 		
@@ -358,15 +361,16 @@ public class GoogleScript : MonoBehaviour
 		// each sign-in attempt so that progress made earlier is caught up.
 		if(PlayerPrefs.GetInt("LoginGooglePlus") == 1){Debug.Log("Check Achievements!");
 			
-			// FirstPlay is reset to 0 before the save, so this achievement is sent only once.
-			if(PlayerPrefs.GetInt("FirstPlay") == 1){
+			// FirstPlay is reset to 0 before the save, so this achievement is sent only once, and
+			// only while signed in.
+			if(PlayerPrefs.GetInt("FirstPlay") == 1 && PlayGameServices.isSignedIn()){
 				PlayerPrefs.SetInt("FirstPlay",0);
 				UnlockAchievementNow(23);		// First Steps
 				saves.save_on_android();
 			}
 			
 			if(Application.loadedLevelName == "CustomizeMenu"){
-				if(saves.FirstSpend){
+				if(saves.FirstSpend && PlayGameServices.isSignedIn()){
 					UnlockAchievementNow(24);			
 					saves.FirstSpend = false;
 					saves.save_on_android();
@@ -462,9 +466,9 @@ public class GoogleScript : MonoBehaviour
 				if(saves.Area_1_LevelsUnlocked + saves.Area_2_LevelsUnlocked + saves.Area_3_LevelsUnlocked + saves.Area_4_LevelsUnlocked >= 80){UnlockAchievementNow(28);}	// Mission Progress 4
 			}
 			
-			// The flag is cleared once it has been used, so the tutorial achievement is sent only
-			// once per time the flag gets set.
-			if(saves.TutorialFinished){			
+			// The flag is cleared once it has been used while signed in, so the tutorial
+			// achievement is sent only once per time the flag gets set.
+			if(saves.TutorialFinished && PlayGameServices.isSignedIn()){			
 				saves.TutorialFinished = false;
 				UnlockAchievementNow(22);
 			}

@@ -43,7 +43,7 @@ public class HUD_CameraScript : UnityEngine.MonoBehaviour
 	private float wheelAngle = 0f;
 	private float wheelOldAngle = 0f;
 	private bool isReset;
-	private bool NotOnWheel;
+	private bool NotOnWheel = true;
 	private bool IsBraking = false;
 	private bool IsGas = false;
 	private bool IsSteering = false;
@@ -146,13 +146,13 @@ public class HUD_CameraScript : UnityEngine.MonoBehaviour
 	}
 
 	/// <summary>
-	/// Tolerance of 1.5 degrees. The values are compared raw, without wrapping, so targets must be
-	/// written in the 0 to 360 range that localEulerAngles reports, e.g. 290 rather than -70.
+	/// Tolerance of 1.5 degrees. The angles are compared around the circle, so 359.5 is roughly
+	/// equal to 0.
 	/// </summary>
 	private bool RoughlyEqual (float a, float b)
 	{
 		float c = 1.5f;
-		return UnityEngine.Mathf.Abs (a - b) < c;
+		return UnityEngine.Mathf.Abs (UnityEngine.Mathf.DeltaAngle (a, b)) < c;
 	}
 
 	private void Update ()
@@ -358,6 +358,10 @@ public class HUD_CameraScript : UnityEngine.MonoBehaviour
 		// center. On release it returns toward zero.
 		if (IsSteering) {
 			
+			// A new grip starts from the finger's own angle, so the wheel does not jump to it.
+			if (NotOnWheel) {
+				this.wheelOldAngle = UnityEngine.Vector2.Angle (UnityEngine.Vector2.up, this.Tend - this.wheelCenter);
+			}
 			NotOnWheel = false;
 			
 			this.doSteeringCalculations ();
@@ -369,6 +373,7 @@ public class HUD_CameraScript : UnityEngine.MonoBehaviour
 			this.wheelOldAngle = UnityEngine.Vector2.Angle (UnityEngine.Vector2.up, this.Tend - this.wheelCenter);
 		} else {
 			
+			NotOnWheel = true;
 			this.resetWheel ();
 		}                    
 		

@@ -9,6 +9,7 @@ public class MenuSongScript : MonoBehaviour
     public AudioClip MenuSong, GameSong;
     public AudioSource MenuSongSoundSource, GameSongSoundSource;
     public float ran;
+    static MenuSongScript Kept;
 
     void Awake()
     {
@@ -21,10 +22,11 @@ public class MenuSongScript : MonoBehaviour
 
     void  Start()
     {
-        // GameObject.Find returns the first "MenuSong" object, so every copy but that one destroys
-        // itself. Destroy takes effect at the end of the frame, so the lines below still run once
-        // on the doomed copy.
-        if (GameObject.Find("MenuSong").GetComponent<MenuSongScript>().ran != ran)
+        // The first copy to start is kept across scene loads, so every later copy destroys itself.
+        // Destroy takes effect at the end of the frame, so the lines below still run once on the
+        // doomed copy.
+        if (Kept == null) Kept = this;
+        if (Kept.ran != ran)
         {
             Destroy(this.gameObject);
         }

@@ -75,6 +75,10 @@ public class LevelTests
         Host.Frames(40);
         Assert.Equal(0, Hud.wheelAngleScaledToOne);
         Assert.Equal(0, GameObject.Find("SteeringWheel").transform.eulerAngles.z);
+
+        // Grabbed again at another point, the wheel does not jump.
+        Finger(200, 300);
+        Assert.Equal(0, Hud.wheelAngleScaledToOne);
     }
 
     [Fact]
@@ -132,6 +136,13 @@ public class LevelTests
         Host.Frames(40);
         Assert.True(orbit.enabled);
         Assert.InRange(cam.transform.localEulerAngles.y, 63.5f, 66.5f);
+
+        // From the right view the yaw reaches 0 from above 359 and still arrives.
+        Host.Swipe("CamTop", EasyTouch.SwipeType.Right);
+        Host.Frames(40);
+        Host.Tap("CamTop");
+        Host.Frames(40);
+        Assert.False(Hud.GotoTop);
     }
 
     [Fact]

@@ -113,6 +113,16 @@ public class MenuTests
         Host.Click("LoginYes");
         Assert.Equal(new[] { "ach_2", "ach_5", "ach_6", "ach_7", "ach_10", "ach_11", "ach_25", "ach_26", "ach_22" }, PlayGameServices.unlocked.ToArray());
         Assert.False(saves.TutorialFinished);
+
+        // Opted in but signed out, a one-shot achievement waits for the next sign-in.
+        Google.TryLogoutNow = true;
+        Host.Frames(1);
+        saves.TutorialFinished = true;
+        Google.CheckAchievements();
+        Assert.True(saves.TutorialFinished);
+        Google.TryLoginNow = true;
+        Host.Frames(1);
+        Assert.False(saves.TutorialFinished);
     }
 
     [Fact]
