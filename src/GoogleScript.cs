@@ -13,7 +13,7 @@ public class GoogleScript : MonoBehaviour
 	public bool			TryLoginNow;
 	public bool			TryLogoutNow;
 	
-	Camera MyCam3;
+	Camera UICam;
 	static GoogleScript Kept;
 	GameObject GameSettings;
 	
@@ -158,7 +158,7 @@ public class GoogleScript : MonoBehaviour
 	AudioSource SetUpEngineAudioSource (AudioClip clip, float vol = 0.5f)
 	{
 	    // create the new audio source component on the game object and set up its properties
-	    AudioSource source = (UnityEngine.Camera.main.gameObject.AddComponent<AudioSource>() as AudioSource);
+	    AudioSource source = Camera.main.gameObject.AddComponent<AudioSource>();
 	    source.clip = clip;
 	    source.volume = vol;
 	    source.loop = false;
@@ -175,7 +175,7 @@ public class GoogleScript : MonoBehaviour
 		// Camera.main being present when Start runs.
 		AchievementUnlockedSource	= SetUpEngineAudioSource(AchievementUnlocked, 0.5f);
 		GameSettings				= GameObject.Find("GAME_SETTINGS");
-		MyCam3						= GameObject.Find("UICamera").camera;
+		UICam						= GameObject.Find("UICamera").camera;
 		// GameSettings is found just before this line, so SetAllCodes must stay after that Find,
 		// or GetComponent is called on null.
 		SetAllCodes();
@@ -225,14 +225,14 @@ public class GoogleScript : MonoBehaviour
 		
 		// The UI camera is looked up again after a scene change, because the object found before
 		// may have been destroyed along with the old scene.
-		if(MyCam3 == null){
-			MyCam3 = GameObject.Find("UICamera").camera;
+		if(UICam == null){
+			UICam = GameObject.Find("UICamera").camera;
 		}
 		
 		
 		// Button presses are found with a physics raycast from the UI camera, so every button
 		// named below needs a collider and must lie within 1000 units of the camera.
-		Ray ray = MyCam3.ScreenPointToRay(Input.mousePosition);
+		Ray ray = UICam.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit = new RaycastHit();
 		
         if (Input.GetMouseButtonDown(0))
@@ -435,7 +435,7 @@ public class GoogleScript : MonoBehaviour
 					// PlayArea doubles as the achievement number here, so areas 1..4 map to
 					// ACH_1..ACH_4; the star achievements begin at 5, so a fifth area would
 					// collide with them.
-					UnlockAchievementNow(saves.PlayArea+0);		// Beat all levels in the current area
+					UnlockAchievementNow(saves.PlayArea);		// Beat all levels in the current area
 				}
 				
 				// Every area has to reach 25 on its own; a high total spread unevenly across the
