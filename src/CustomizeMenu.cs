@@ -236,8 +236,8 @@ public class CustomizeMenu : MonoBehaviour {
 		LimitedOffer.SetActive(PlayerPrefs.GetInt("saletime") > sale.GetUnixTime());
 		RGO.SetActive(PlayerPrefs.GetInt("AskForRating") != 2);
 		
-		GameObject Done = GameObject.Find("MoneyLabel");
-		Done.GetComponent<UILabel>().text = saves.Money.ToString();
+		GameObject MoneyLabel = GameObject.Find("MoneyLabel");
+		MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 	
 	}
 	public void BackToMain(){
@@ -582,7 +582,6 @@ public class CustomizeMenu : MonoBehaviour {
 				if(hit.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.Length > 1 
 					&& int.TryParse(hit.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.
 					Substring(hit.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.Length - 2),out Temp)){
-					Temp = Temp;
 				}else {
 					Temp = int.Parse(hit.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.
 						Substring(hit.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.Length - 1));
@@ -626,7 +625,6 @@ public class CustomizeMenu : MonoBehaviour {
 				if(hit.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.Length > 1 
 					&& int.TryParse(hit.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.
 					Substring(hit.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.Length - 2),out Temp)){
-					Temp = Temp;
 				}else {
 					Temp = int.Parse(hit.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.
 						Substring(hit.transform.Find("Background").GetComponent<UITexture>().mainTexture.name.Length - 1));
@@ -686,8 +684,8 @@ public class CustomizeMenu : MonoBehaviour {
                     BuySoundSource.PlayOneShot(BuySound);
                     PlayerPrefs.SetInt("salecoins", 100000);
                     Unibiller.initiatePurchase("pack_9", string.Empty);
-					GameObject Done = GameObject.Find("MoneyLabel");
-					Done.GetComponent<UILabel>().text = saves.Money.ToString();
+					GameObject MoneyLabel = GameObject.Find("MoneyLabel");
+					MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 					SpecialOffer.SetActive(false);
 				}
 				if(hit.transform.name == "OfferQuit"){
@@ -701,8 +699,8 @@ public class CustomizeMenu : MonoBehaviour {
                     PlayerPrefs.SetInt("salecoins", 100000);
                     Unibiller.initiatePurchase("pack_10", string.Empty);
                     PlayerPrefs.SetInt("saletime", 0);
-                    GameObject Done = GameObject.Find("MoneyLabel");
-                    Done.GetComponent<UILabel>().text = saves.Money.ToString();
+                    GameObject MoneyLabel = GameObject.Find("MoneyLabel");
+                    MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
                     LimitedOffer.SetActive(false);
                 }
                 if(hit.transform.name == "LimitedQuit"){
@@ -1153,8 +1151,8 @@ public class CustomizeMenu : MonoBehaviour {
 			PlateUnlock.SetActive(false);
 			LicensePlateInput.GetComponent<UIInput>().enabled = true;
 			CheckCorrect();
-			GameObject Done = GameObject.Find("MoneyLabel");
-			Done.GetComponent<UILabel>().text = saves.Money.ToString();
+			GameObject MoneyLabel = GameObject.Find("MoneyLabel");
+			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			
 			PlateUnlock.SetActive(false);
 			ChangeMenu("LicensePlateMenu");
@@ -1181,8 +1179,8 @@ public class CustomizeMenu : MonoBehaviour {
 			Icon_Unlock.SetActive(false);
 			CheckIcons();
 			CheckCorrect();
-			GameObject Done = GameObject.Find("MoneyLabel");
-			Done.GetComponent<UILabel>().text = saves.Money.ToString();
+			GameObject MoneyLabel = GameObject.Find("MoneyLabel");
+			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			Analytics.gua.sendEventHit("Boughtcar", TempCar.GetComponent<CarUserControl>().Body.name);
 			
 			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
@@ -1193,7 +1191,7 @@ public class CustomizeMenu : MonoBehaviour {
 		}
 	}
 	public void UnlockPaint() {
-		if(saves.Money >= (int)PaintCost){
+		if(saves.Money >= PaintCost){
 			if(!saves.FirstSpend){
 				saves.FirstSpend = true;
 			}
@@ -1207,8 +1205,8 @@ public class CustomizeMenu : MonoBehaviour {
 				Icon_Unlock.SetActive(false);
 				CheckIcons();
 				CheckCorrect();
-				GameObject Done = GameObject.Find("MoneyLabel");
-				Done.GetComponent<UILabel>().text = saves.Money.ToString();
+				GameObject MoneyLabel = GameObject.Find("MoneyLabel");
+				MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			}
 			
 			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
@@ -1233,8 +1231,8 @@ public class CustomizeMenu : MonoBehaviour {
 			Icon_Unlock.SetActive(false);
 			CheckIcons();
 			CheckCorrect();
-			GameObject Done = GameObject.Find("MoneyLabel");
-			Done.GetComponent<UILabel>().text = saves.Money.ToString();
+			GameObject MoneyLabel = GameObject.Find("MoneyLabel");
+			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			
 			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
 			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
@@ -1255,8 +1253,8 @@ public class CustomizeMenu : MonoBehaviour {
 			Icon_Unlock.SetActive(false);
 			CheckIcons();
 			CheckCorrect();
-			GameObject Done = GameObject.Find("MoneyLabel");
-			Done.GetComponent<UILabel>().text = saves.Money.ToString();
+			GameObject MoneyLabel = GameObject.Find("MoneyLabel");
+			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			
 			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
 			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
@@ -1278,8 +1276,8 @@ public class CustomizeMenu : MonoBehaviour {
 			Icon_Unlock.SetActive(false);
 			CheckIcons();
 			CheckCorrect();
-			GameObject Done = GameObject.Find("MoneyLabel");
-			Done.GetComponent<UILabel>().text = saves.Money.ToString();
+			GameObject MoneyLabel = GameObject.Find("MoneyLabel");
+			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			
 			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
 			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
@@ -1301,8 +1299,8 @@ public class CustomizeMenu : MonoBehaviour {
 			Icon_Unlock.SetActive(false);
 			CheckIcons();
 			CheckCorrect();
-			GameObject Done = GameObject.Find("MoneyLabel");
-			Done.GetComponent<UILabel>().text = saves.Money.ToString();
+			GameObject MoneyLabel = GameObject.Find("MoneyLabel");
+			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			
 			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
 			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
