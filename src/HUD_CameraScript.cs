@@ -387,30 +387,29 @@ public class HUD_CameraScript : UnityEngine.MonoBehaviour
 	
 	private void OnEnable ()
 	{
-		EasyTouch.On_SwipeEnd += new EasyTouch.SwipeEndHandler (this.On_SwipeEnd);
-		EasyTouch.On_TouchStart += new EasyTouch.TouchStartHandler (this.On_TouchStart);
-		EasyTouch.On_TouchDown += new EasyTouch.TouchDownHandler (this.On_TouchDown);
-		EasyTouch.On_TouchUp += new EasyTouch.TouchUpHandler (this.On_TouchUp);
+		EasyTouch.On_SwipeEnd += this.On_SwipeEnd;
+		EasyTouch.On_TouchStart += this.On_TouchStart;
+		EasyTouch.On_TouchDown += this.On_TouchDown;
+		EasyTouch.On_TouchUp += this.On_TouchUp;
 	}
 	
 	/// <summary>
-	/// Removing a new delegate for the same method and target detaches the one added in OnEnable.
-	/// OnDestroy repeats this as well.
+	/// Detaches the handlers added in OnEnable. OnDestroy repeats this as well.
 	/// </summary>
 	private void OnDisable ()
 	{
-		EasyTouch.On_SwipeEnd -= new EasyTouch.SwipeEndHandler (this.On_SwipeEnd);
-		EasyTouch.On_TouchStart -= new EasyTouch.TouchStartHandler (this.On_TouchStart);
-		EasyTouch.On_TouchDown -= new EasyTouch.TouchDownHandler (this.On_TouchDown);
-		EasyTouch.On_TouchUp -= new EasyTouch.TouchUpHandler (this.On_TouchUp);
+		EasyTouch.On_SwipeEnd -= this.On_SwipeEnd;
+		EasyTouch.On_TouchStart -= this.On_TouchStart;
+		EasyTouch.On_TouchDown -= this.On_TouchDown;
+		EasyTouch.On_TouchUp -= this.On_TouchUp;
 	}
 	
 	private void OnDestroy ()
 	{
-		EasyTouch.On_SwipeEnd -= new EasyTouch.SwipeEndHandler (this.On_SwipeEnd);
-		EasyTouch.On_TouchStart -= new EasyTouch.TouchStartHandler (this.On_TouchStart);
-		EasyTouch.On_TouchDown -= new EasyTouch.TouchDownHandler (this.On_TouchDown);
-		EasyTouch.On_TouchUp -= new EasyTouch.TouchUpHandler (this.On_TouchUp);
+		EasyTouch.On_SwipeEnd -= this.On_SwipeEnd;
+		EasyTouch.On_TouchStart -= this.On_TouchStart;
+		EasyTouch.On_TouchDown -= this.On_TouchDown;
+		EasyTouch.On_TouchUp -= this.On_TouchUp;
 	}
 	
 	
