@@ -329,8 +329,8 @@ public class ParkingSpot : MonoBehaviour
 
             saves.AddStar(1);
 
-            GameObject LocalUser = GameObject.Find("GoogleGamesManager");
-            LocalUser.GetComponent<GoogleScript>().CheckAchievements();
+            GameObject GoogleGamesManager = GameObject.Find("GoogleGamesManager");
+            GoogleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 
             // The flag is set when the count reaches the total; it is reset to 0 in Start.
             if (CoinsCollected >= CoinArray.Length)
@@ -426,8 +426,8 @@ public class ParkingSpot : MonoBehaviour
 
         saves.TotalCarCrash++;
 
-        GameObject LocalUser = GameObject.Find("GoogleGamesManager");
-        LocalUser.GetComponent<GoogleScript>().CheckAchievements();
+        GameObject GoogleGamesManager = GameObject.Find("GoogleGamesManager");
+        GoogleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 
 
 
