@@ -1157,8 +1157,8 @@ public class CustomizeMenu : MonoBehaviour {
 			PlateUnlock.SetActive(false);
 			ChangeMenu("LicensePlateMenu");
 			
-			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
-			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
+			GameObject GoogleGamesManager = GameObject.Find("GoogleGamesManager");
+			GoogleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
         } else {
 			//Make an alertwindow to:
 			NMM.SetActive(true);
@@ -1183,8 +1183,8 @@ public class CustomizeMenu : MonoBehaviour {
 			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			Analytics.gua.sendEventHit("Boughtcar", TempCar.GetComponent<CarUserControl>().Body.name);
 			
-			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
-			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
+			GameObject GoogleGamesManager = GameObject.Find("GoogleGamesManager");
+			GoogleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 		} else {
 			//Make an alertwindow to:
 			NMM.SetActive(true);
@@ -1209,8 +1209,8 @@ public class CustomizeMenu : MonoBehaviour {
 				MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			}
 			
-			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
-			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
+			GameObject GoogleGamesManager = GameObject.Find("GoogleGamesManager");
+			GoogleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 		} else {
 			//Make an alertwindow to:
 			NMM.SetActive(true);
@@ -1234,8 +1234,8 @@ public class CustomizeMenu : MonoBehaviour {
 			GameObject MoneyLabel = GameObject.Find("MoneyLabel");
 			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			
-			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
-			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
+			GameObject GoogleGamesManager = GameObject.Find("GoogleGamesManager");
+			GoogleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 		} else {
 			//Make an alertwindow to:
 			NMM.SetActive(true);
@@ -1256,8 +1256,8 @@ public class CustomizeMenu : MonoBehaviour {
 			GameObject MoneyLabel = GameObject.Find("MoneyLabel");
 			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			
-			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
-			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
+			GameObject GoogleGamesManager = GameObject.Find("GoogleGamesManager");
+			GoogleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 		} else {
 			//Make an alertwindow to:
 			NMM.SetActive(true);
@@ -1279,8 +1279,8 @@ public class CustomizeMenu : MonoBehaviour {
 			GameObject MoneyLabel = GameObject.Find("MoneyLabel");
 			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			
-			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
-			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
+			GameObject GoogleGamesManager = GameObject.Find("GoogleGamesManager");
+			GoogleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 		} else {
 			//Make an alertwindow to:
 			NMM.SetActive(true);
@@ -1302,8 +1302,8 @@ public class CustomizeMenu : MonoBehaviour {
 			GameObject MoneyLabel = GameObject.Find("MoneyLabel");
 			MoneyLabel.GetComponent<UILabel>().text = saves.Money.ToString();
 			
-			GameObject G_G_M = GameObject.Find("GoogleGamesManager");
-			G_G_M.GetComponent<GoogleScript>().CheckAchievements();
+			GameObject GoogleGamesManager = GameObject.Find("GoogleGamesManager");
+			GoogleGamesManager.GetComponent<GoogleScript>().CheckAchievements();
 		} else {
 			//Make an alertwindow to:
 			NMM.SetActive(true);
