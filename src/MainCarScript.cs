@@ -27,8 +27,9 @@ public class MainCarScript : MonoBehaviour
     public GameObject TempCar, TempLevel;
 
     /// <summary>
-    /// Order matters: FlashBackUsed, StarsCollected and the last level's outcome are reset and ParkingSpotArray is gathered
-    /// before the car spawns, because ParkingSpot on the new car reads these in its own Start.
+    /// Order matters: FlashBackUsed, StarsCollected and the last level's outcome are reset and
+    /// ParkingSpotArray is gathered before the car spawns, because ParkingSpot on the new car reads
+    /// these in its own Start.
     /// </summary>
     void Start()
     {
